@@ -778,6 +778,12 @@ namespace Automated_Agent_Installer
 						return;
 					}
 				}
+				else
+				{
+					consoleLog("Aborting, Agent installer file is CORRUPTED");
+					writeLog("Aborting, Agent installer file is CORRUPTED", EventLogEntryType.Error);
+					return;
+				}
 			}
 			else
 			{
@@ -859,6 +865,12 @@ namespace Automated_Agent_Installer
 							writeLog("Aborting process, could not install inDefend Agent", EventLogEntryType.Error);
 							return;
 						}
+					}
+					else
+					{
+						consoleLog("Aborting, Agent installer file is CORRUPTED");
+						writeLog("Aborting, Agent installer file is CORRUPTED", EventLogEntryType.Error);
+						return;
 					}
 				}
 			}
