@@ -11,24 +11,24 @@ namespace Automated_Agent_Installer.Tests
 	// A folder of its own for the built program, as its users lay it out, with the files it reads beside it
 	class ProgramFolder : IDisposable
 	{
-		public string Path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "installer-test-" + Guid.NewGuid().ToString("N"));
-		public Dictionary<string, string> Environment = new Dictionary<string, string>();
+		public string Folder = Path.Combine(Path.GetTempPath(), "installer-test-" + Guid.NewGuid().ToString("N"));
+		public Dictionary<string, string> EnvironmentVariables = new Dictionary<string, string>();
 
 		public ProgramFolder()
 		{
-			Directory.CreateDirectory(System.IO.Path.Combine(Path, "data"));
+			Directory.CreateDirectory(Path.Combine(Folder, "data"));
 			foreach ( string name in new[] { "Automated_Agent_Installer.exe", "Automated_Agent_Installer.exe.config", "DotNetZip.dll", "libconsolewindow.so", "lpagnt.cfg", "custom-settings.js" } )
 			{
-				File.Copy(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(Program).Assembly.Location), name), System.IO.Path.Combine(Path, name));
+				File.Copy(Path.Combine(Path.GetDirectoryName(typeof(Program).Assembly.Location), name), Path.Combine(Folder, name));
 			}
-			Environment["XDG_DATA_HOME"] = System.IO.Path.Combine(Path, "data");
+			EnvironmentVariables["XDG_DATA_HOME"] = Path.Combine(Folder, "data");
 		}
 
 		public string LogText
 		{
 			get
 			{
-				string[] logs = Directory.GetFiles(System.IO.Path.Combine(Path, "data"), "*_Automated_Installer_Log.txt");
+				string[] logs = Directory.GetFiles(Path.Combine(Folder, "data"), "*_Automated_Installer_Log.txt");
 				return logs.Length > 0 ? File.ReadAllText(logs[0]) : "";
 			}
 		}
@@ -41,7 +41,7 @@ namespace Automated_Agent_Installer.Tests
 				aes.Key = (byte[])ProgramState.Get("key");
 				aes.IV = (byte[])ProgramState.Get("iv");
 				byte[] plain = Encoding.ASCII.GetBytes(text);
-				File.WriteAllBytes(System.IO.Path.Combine(Path, "buildVersion.property"), aes.CreateEncryptor().TransformFinalBlock(plain, 0, plain.Length));
+				File.WriteAllBytes(Path.Combine(Folder, "buildVersion.property"), aes.CreateEncryptor().TransformFinalBlock(plain, 0, plain.Length));
 			}
 		}
 
@@ -49,12 +49,12 @@ namespace Automated_Agent_Installer.Tests
 		public string Run( string arguments )
 		{
 			ProcessStartInfo startInfo = new ProcessStartInfo("mono", ("Automated_Agent_Installer.exe " + arguments).Trim());
-			startInfo.WorkingDirectory = Path;
+			startInfo.WorkingDirectory = Folder;
 			startInfo.UseShellExecute = false;
 			startInfo.RedirectStandardInput = true;
 			startInfo.RedirectStandardOutput = true;
 			startInfo.EnvironmentVariables["MONO_IOMAP"] = "all";
-			foreach ( KeyValuePair<string, string> variable in Environment )
+			foreach ( KeyValuePair<string, string> variable in EnvironmentVariables )
 			{
 				startInfo.EnvironmentVariables[variable.Key] = variable.Value;
 			}
@@ -69,7 +69,7 @@ namespace Automated_Agent_Installer.Tests
 
 		public void Dispose()
 		{
-			Directory.Delete(Path, true);
+			Directory.Delete(Folder, true);
 		}
 	}
 

@@ -18,7 +18,7 @@ namespace Automated_Agent_Installer.Tests
 		private void writeInstallFiles()
 		{
 			program.WriteBuildProperty("Windows7or10=http://127.0.0.1:1/agent.zip\nvc_x64_2015=ABCD\n");
-			File.WriteAllText(Path.Combine(program.Path, "RemConfig.ind"), "config");
+			File.WriteAllText(Path.Combine(program.Folder, "RemConfig.ind"), "config");
 		}
 
 		[Fact]
@@ -38,10 +38,10 @@ namespace Automated_Agent_Installer.Tests
 		[InlineData("", "Aborting, Getting Error while checking Available RAM")]
 		public void RamBelowMinimumOrUnreadableStopsTheStart( string computerSystem, string expected )
 		{
-			string wmi = Path.Combine(program.Path, "wmi");
+			string wmi = Path.Combine(program.Folder, "wmi");
 			Directory.CreateDirectory(wmi);
 			File.WriteAllText(Path.Combine(wmi, "Win32_ComputerSystem.txt"), computerSystem);
-			program.Environment["WMI_STANDIN_DIR"] = wmi;
+			program.EnvironmentVariables["WMI_STANDIN_DIR"] = wmi;
 
 			string output = program.Run("");
 
@@ -57,22 +57,22 @@ namespace Automated_Agent_Installer.Tests
 		{
 			writeInstallFiles();
 			if ( !property )
-				File.Delete(Path.Combine(program.Path, "buildVersion.property"));
+				File.Delete(Path.Combine(program.Folder, "buildVersion.property"));
 			if ( !remConfig )
-				File.Delete(Path.Combine(program.Path, "RemConfig.ind"));
+				File.Delete(Path.Combine(program.Folder, "RemConfig.ind"));
 
 			string output = program.Run("");
 
 			Assert.Contains(expected, output);
 			if ( !remConfig )
-				Assert.Contains("Couldn't find " + program.Path + "/RemConfig.ind file", output);
+				Assert.Contains("Couldn't find " + program.Folder + "/RemConfig.ind file", output);
 		}
 
 		[Fact]
 		public void PropertyFileNotMadeWithTheKeyStopsTheStart()
 		{
 			writeInstallFiles();
-			File.WriteAllBytes(Path.Combine(program.Path, "buildVersion.property"), new byte[32]);
+			File.WriteAllBytes(Path.Combine(program.Folder, "buildVersion.property"), new byte[32]);
 
 			string output = program.Run("");
 
@@ -122,7 +122,7 @@ namespace Automated_Agent_Installer.Tests
 			bool isNew;
 			using ( Mutex held = new Mutex(true, "automated_agent_installer", out isNew) )
 			{
-				System.Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(program.Path, "data"));
+				Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(program.Folder, "data"));
 				Console.SetIn(new StringReader(""));
 				try
 				{
@@ -130,7 +130,7 @@ namespace Automated_Agent_Installer.Tests
 				}
 				finally
 				{
-					System.Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
+					Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
 					held.ReleaseMutex();
 				}
 				Assert.Contains("Another instance of Automated Installer is already running.", program.LogText);
