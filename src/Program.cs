@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Diagnostics.Eventing.Reader;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Management;
@@ -78,6 +79,37 @@ namespace Automated_Agent_Installer
 		// HRESULT MsiInstallProduct(LPCTSTR szPackagePath,LPCTSTR szCommandLine);
 		[DllImport("msi.dll", CharSet = CharSet.Auto, SetLastError = true)]
 		private static extern uint MsiInstallProduct([MarshalAs(UnmanagedType.LPWStr)]string packagePath, [MarshalAs(UnmanagedType.LPWStr)]string commandLine);
+
+		// LONG WinVerifyTrust(HWND hwnd, GUID *pgActionID, LPVOID pWVTData); 0 when the file's signature over its content is valid and trusted
+		[DllImport("wintrust.dll", CharSet = CharSet.Unicode)]
+		private static extern int WinVerifyTrust(IntPtr hwnd, [MarshalAs(UnmanagedType.LPStruct)] Guid pgActionID, WINTRUST_DATA pWVTData);
+
+		[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+		private class WINTRUST_FILE_INFO
+		{
+			public int cbStruct = Marshal.SizeOf(typeof(WINTRUST_FILE_INFO));
+			public string pcwszFilePath;
+			public IntPtr hFile = IntPtr.Zero;
+			public IntPtr pgKnownSubject = IntPtr.Zero;
+		}
+
+		[StructLayout(LayoutKind.Sequential)]
+		private class WINTRUST_DATA
+		{
+			public int cbStruct = Marshal.SizeOf(typeof(WINTRUST_DATA));
+			public IntPtr pPolicyCallbackData = IntPtr.Zero;
+			public IntPtr pSIPClientData = IntPtr.Zero;
+			public int dwUIChoice = 2;			// WTD_UI_NONE
+			public int fdwRevocationChecks = 0;	// WTD_REVOKE_NONE, the certificate chain is checked in validatePublisherName
+			public int dwUnionChoice = 1;		// WTD_CHOICE_FILE
+			public IntPtr pFile;
+			public int dwStateAction = 0;		// WTD_STATEACTION_IGNORE
+			public IntPtr hWVTStateData = IntPtr.Zero;
+			public IntPtr pwszURLReference = IntPtr.Zero;
+			public int dwProvFlags = 0;
+			public int dwUIContext = 0;
+			public IntPtr pSignatureSettings = IntPtr.Zero;
+		}
 
 		public static string installerPath = "";
 
@@ -191,7 +223,7 @@ namespace Automated_Agent_Installer
 			logFilePath += @"\indefend_Automated_Installer_Log.txt";
 
 			bool isnew;
-			Mutex instance;
+			Mutex instance = null;
 			try
 			{
 				// name the Mutex so that we can find/use it from other apps
@@ -205,9 +237,6 @@ namespace Automated_Agent_Installer
 					//No need to wait the GC to collect it.
 					return;
 				}
-
-				//Prevent the OS to release the Mutex until the application is running
-				GC.KeepAlive(instance);
 			}
 			catch (Exception MutexException)
 			{
@@ -447,6 +476,8 @@ namespace Automated_Agent_Installer
 			}
 			cleanUp();
 			holdScreen();
+			//Prevent the OS to release the Mutex until the application is running
+			GC.KeepAlive(instance);
 		}
 
 		/// <summary>
@@ -1337,7 +1368,7 @@ namespace Automated_Agent_Installer
 						{
 							if ( !string.IsNullOrEmpty(version) )
 							{
-								if ( Convert.ToInt32(double.Parse(version)) == 12 )
+								if ( Convert.ToInt32(double.Parse(version, CultureInfo.InvariantCulture)) == 12 )
 								{
 									regVersionSubKey = regSubKey.OpenSubKey(version, false);
 									if ( regVersionSubKey != null && regVersionSubKey.SubKeyCount > 0 )
@@ -1347,6 +1378,7 @@ namespace Automated_Agent_Installer
 										{
 											regSPSubKey = regVersionSubKey.OpenSubKey(sp, false);
 											object value = regSPSubKey.GetValue("UpdateVersion");
+											regSPSubKey.Close();
 											if ( value != null )
 											{
 												string val = value.ToString();
@@ -1368,6 +1400,17 @@ namespace Automated_Agent_Installer
 						{
 
 							writeLog("checkVCRedist2013orHigherInstalled throws exception " + e, EventLogEntryType.Error);
+						}
+						finally
+						{
+							if ( regVersionSubKey != null )
+							{
+								regVersionSubKey.Close();
+							}
+							if ( regSPSubKey != null )
+							{
+								regSPSubKey.Close();
+							}
 						}
 					}
 				}
@@ -1429,11 +1472,11 @@ namespace Automated_Agent_Installer
 						{
 							if ( !string.IsNullOrEmpty(version) )
 							{
-								if ( Convert.ToInt32(double.Parse(version)) > 14 )
+								if ( Convert.ToInt32(double.Parse(version, CultureInfo.InvariantCulture)) > 14 )
 								{
 									return true;
 								}
-								else if ( Convert.ToInt32(double.Parse(version)) == 14 )
+								else if ( Convert.ToInt32(double.Parse(version, CultureInfo.InvariantCulture)) == 14 )
 								{
 									regVersionSubKey = regSubKey.OpenSubKey(version, false);
 									if ( regVersionSubKey != null && regVersionSubKey.SubKeyCount > 0 )
@@ -1445,6 +1488,7 @@ namespace Automated_Agent_Installer
 
                                             regSPSubKey = regVersionSubKey.OpenSubKey(sp, false);
 											object value = regSPSubKey.GetValue("UpdateVersion");
+											regSPSubKey.Close();
 											if ( value != null )
 											{
 												string val = value.ToString();
@@ -2401,6 +2445,7 @@ namespace Automated_Agent_Installer
 		{
 			bool verifiedByDigitalSignature = false;
 			string fileHash = "";
+			string downloadedKBFile = null;
 			bool takeAction = false;
 			consoleLog("Checking for KB 3033929 as it is required with this OS");
 			writeLog("Checking for KB 3033929 as it is required with this OS", EventLogEntryType.Error);
@@ -2495,7 +2540,8 @@ namespace Automated_Agent_Installer
 						}
 						if ( takeAction )
 						{
-							arg = "Windows6.1-KB3033929-x64.msu /quiet /norestart";
+							downloadedKBFile = fileName;
+							arg = "\"" + fileName + "\" /quiet /norestart";
 						}
 						else
 						{
@@ -2586,7 +2632,8 @@ namespace Automated_Agent_Installer
 						}
 						if ( takeAction )
 						{
-							arg = "Windows6.1-KB3033929-x86.msu /quiet /norestart";
+							downloadedKBFile = fileName;
+							arg = "\"" + fileName + "\" /quiet /norestart";
 						}
 						else
 						{
@@ -2608,11 +2655,11 @@ namespace Automated_Agent_Installer
 
 					if (is64BitOS == true)
 					{
-						arg = @" -F:* Windows6.1-KB3033929-x64.msu .";
+						arg = " -F:* \"" + (downloadedKBFile ?? "Windows6.1-KB3033929-x64.msu") + "\" .";
 					}
 					else
 					{
-						arg = @" -F:* Windows6.1-KB3033929-x86.msu .";
+						arg = " -F:* \"" + (downloadedKBFile ?? "Windows6.1-KB3033929-x86.msu") + "\" .";
 					}
 
 					if ( startKBProcess("expand", arg) )
@@ -3051,7 +3098,7 @@ namespace Automated_Agent_Installer
 					foreach ( ZipEntry e in zip1 )
 					{
 						e.Extract(tempFolderPath, ExtractExistingFileAction.OverwriteSilently);
-						if ( e.FileName.Contains(".exe") )
+						if ( e.FileName.Contains(".exe") || e.FileName.Contains(".msu") )
 						{
 							extractedFileName = Path.Combine(tempFolderPath, e.FileName);
 							writeLog("extractedFileName : " + extractedFileName,EventLogEntryType.Information);
@@ -3112,7 +3159,11 @@ namespace Automated_Agent_Installer
 		public static string getSHA256Hash(string filePath)
 		{
 			SHA256 sha256 = SHA256.Create();
-			byte[] sha256hash = sha256.ComputeHash(File.OpenRead(filePath));
+			byte[] sha256hash;
+			using ( FileStream stream = File.OpenRead(filePath) )
+			{
+				sha256hash = sha256.ComputeHash(stream);
+			}
 			StringBuilder sb = new StringBuilder();
 			for ( int i = 0; i < sha256hash.Length; i++ )
 			{
@@ -3133,6 +3184,11 @@ namespace Automated_Agent_Installer
 			try
 			{
 				X509Certificate cert = X509Certificate.CreateFromSignedFile(filePath);
+				if ( !verifyFileSignature(filePath) )
+				{
+					writeLog("Digital Signature doesn't match the file content", EventLogEntryType.Error);
+					return false;
+				}
 				X509Certificate2 signerCert = new X509Certificate2(cert);
 				X509Chain chain = new X509Chain();
 				chain.ChainPolicy.RevocationMode = X509RevocationMode.Online;
@@ -3176,6 +3232,29 @@ namespace Automated_Agent_Installer
 		}
 
 		/// <summary>
+		/// Method to verify the Authenticode signature of the file over its content (WINTRUST_ACTION_GENERIC_VERIFY_V2)
+		/// </summary>
+		/// <param name="filePath"></param>
+		/// <returns></returns>
+		public static bool verifyFileSignature(string filePath)
+		{
+			WINTRUST_FILE_INFO fileInfo = new WINTRUST_FILE_INFO();
+			fileInfo.pcwszFilePath = filePath;
+			WINTRUST_DATA trustData = new WINTRUST_DATA();
+			trustData.pFile = Marshal.AllocHGlobal(fileInfo.cbStruct);
+			Marshal.StructureToPtr(fileInfo, trustData.pFile, false);
+			try
+			{
+				return WinVerifyTrust(IntPtr.Zero, new Guid("00AAC56B-CD44-11d0-8CC2-00C04FC295EE"), trustData) == 0;
+			}
+			finally
+			{
+				Marshal.DestroyStructure(trustData.pFile, typeof(WINTRUST_FILE_INFO));
+				Marshal.FreeHGlobal(trustData.pFile);
+			}
+		}
+
+		/// <summary>
 		/// Method to return the list of files as per directory path
 		/// </summary>
 		/// <param name="folderPath"></param>
@@ -3192,7 +3271,7 @@ namespace Automated_Agent_Installer
 				if (fileName.Contains("inDefend") && fileName.Contains(".zip"))
 				{
 					itemCount++;
-					indefendInstallerZipFile = fileName;
+					indefendInstallerZipFile = file;
 				}
 			}
 			return itemCount;

@@ -2,6 +2,7 @@ using System;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -24,6 +25,7 @@ namespace Automated_Agent_Installer.Tests
 		private const string SilentArguments = "/verysilent /silent /norestart /quiet /q";
 		private string folder = Path.Combine(Path.GetTempPath(), "installer-test-" + Guid.NewGuid().ToString("N"));
 		private string startFolder = Directory.GetCurrentDirectory();
+		private string searchPath = Environment.GetEnvironmentVariable("PATH");
 		private List<string> registryKeys = new List<string>();
 		private HttpListener server;
 		private string serverUrl;
@@ -51,6 +53,7 @@ namespace Automated_Agent_Installer.Tests
 			foreach ( string key in registryKeys )
 				Registry.LocalMachine.DeleteSubKeyTree(key, false);
 			Environment.SetEnvironmentVariable("WMI_STANDIN_DIR", null);
+			Environment.SetEnvironmentVariable("PATH", searchPath);
 			Directory.SetCurrentDirectory(startFolder);
 			Directory.Delete(folder, true);
 			Program.cleanUp();
@@ -211,12 +214,16 @@ namespace Automated_Agent_Installer.Tests
 			Assert.DoesNotContain("Agent Installation Complete.", output);
 		}
 
-		[Fact]
-		public void StandaloneInstallsTheAgentFromTheZipBesideTheProgram()
+		[Theory]
+		[InlineData(false)]
+		[InlineData(true)]
+		public void StandaloneInstallsTheAgentFromTheZipBesideTheProgram( bool startedElsewhere )
 		{
 			ProgramState.Set("stanaloneFlag", true);
 			setVCRedistInstalled();
 			string installer = makeInstaller(Path.Combine(folder, "setup.exe"));
+			if ( startedElsewhere )
+				Directory.SetCurrentDirectory(Directory.CreateDirectory(Path.Combine(folder, "elsewhere")).FullName);
 			File.WriteAllText("fileHash.txt", sha256(installer));
 			zip(Path.Combine(folder, "inDefend_Agent.zip"), installer);
 
@@ -263,6 +270,25 @@ namespace Automated_Agent_Installer.Tests
 			setRegistry(@"SOFTWARE\Microsoft\DevDiv\vc\Servicing\" + version + @"\RuntimeMinimum", "UpdateVersion", updateVersion ?? "");
 
 			Assert.Equal(found, Program.checkVCRedist2015Update3orHigherInstalled());
+		}
+
+		[Fact]
+		public void VCRedistServicingVersionsReadTheSameWhereTheDecimalSeparatorIsAComma()
+		{
+			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				setRegistry(@"SOFTWARE\Microsoft\DevDiv\vc\Servicing\14.0\RuntimeMinimum", "UpdateVersion", "14.0.24210");
+				setRegistry(@"SOFTWARE\Microsoft\DevDiv\vc\Servicing\12.0\RuntimeMinimum", "UpdateVersion", "12.0.21005");
+
+				Assert.False(Program.checkVCRedist2015Update3orHigherInstalled());
+				Assert.True(Program.checkVCRedist2013Installed());
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = culture;
+			}
 		}
 
 		[Theory]
@@ -335,6 +361,29 @@ namespace Automated_Agent_Installer.Tests
 
 			Assert.Equal(found, Program.installKBPatch());
 			Assert.Contains(expected, log);
+		}
+
+		// WUSA installs the downloaded package from the temporary folder; when it fails, expand unpacks it from there
+		[Theory]
+		[InlineData(0, true)]
+		[InlineData(1, false)]
+		public void DownloadedKB3033929IsInstalledFromTheTemporaryFolder( int wusaExitCode, bool installed )
+		{
+			File.WriteAllText(Path.Combine(folder, "wmi", "Win32_QuickFixEngineering.txt"), "HotFixID=KB2919355");
+			string package = Path.Combine(Directory.CreateDirectory(Path.Combine(folder, "build")).FullName, "Windows6.1-KB3033929-x64.msu");
+			File.WriteAllText(package, "package");
+			ProgramState.Set("fileHash_KB3033929_x64", sha256(package));
+			ProgramState.Set("urlForKB3033929_x64", serve("KB3033929.zip", zip(Path.Combine(folder, "served.zip"), package)));
+			string tools = Directory.CreateDirectory(Path.Combine(folder, "tools")).FullName;
+			string wusa = makeInstaller(Path.Combine(tools, "WUSA"), wusaExitCode);
+			string expand = makeInstaller(Path.Combine(tools, "expand"), 1);
+			Process.Start("chmod", "+x " + wusa + " " + expand).WaitForExit();
+			Environment.SetEnvironmentVariable("PATH", tools + Path.PathSeparator + searchPath);
+			string downloaded = Path.Combine((string)ProgramState.Get("tempFolderPath"), "Windows6.1-KB3033929-x64.msu");
+
+			Assert.Equal(installed, Program.installKBPatch());
+			Assert.Equal(downloaded + " /quiet /norestart", ran(wusa));
+			Assert.Equal(installed ? null : "-F:* " + downloaded + " .", ran(expand));
 		}
 
 		[Fact]
